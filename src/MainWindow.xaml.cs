@@ -102,7 +102,6 @@ namespace WpfApplication2
             String path = Directory.GetCurrentDirectory() + "\\Dragon.ini";
             if (File.Exists(path))
             {
-                File.WriteAllText("d:\\jinyong2.ini", backUpIni, Encoding.GetEncoding("Windows-1255"));
                 using (StreamReader streamReader = new StreamReader(path))
                 {
                     while (!streamReader.EndOfStream)
