@@ -371,11 +371,15 @@ namespace WpfApplication2
 
         /// <summary>
         /// The window has WindowStyle None and no title bar, so a mouse press anywhere on the grid
-        /// moves the window. Only this handler is wired in the XAML.
+        /// moves the window. Only this handler is wired in the XAML. DragMove throws unless the
+        /// left button is down, so other buttons are passed over.
         /// </summary>
         private void ParentPanel_MouseDown_1(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                this.DragMove();
+            }
         }
 
         private void button_Click(object sender, RoutedEventArgs e)
@@ -387,14 +391,19 @@ namespace WpfApplication2
 
             if (File.Exists(path2))
             {
-                // Dragon.ini is opened without its own existence check. Only the executable's
-                // presence is tested above.
+                // Without Dragon.ini there are no lines to write into: the window stays open, so
+                // that 重置 can create the file.
+                if (!File.Exists(path1))
+                {
+                    MessageBox.Show("Dragon.ini 文件缺失！");
+                    return;
+                }
                 using (StreamReader streamReader = new StreamReader(path1))
                 {
                     // Each index ends as the last line whose text contains its key, because later
-                    // matches overwrite earlier ones. A key that never appears leaves its index at
-                    // 0, so its value would be written over the first line of the file.
-                    int i = 0, fullscreenIndex = 0, windowpositionIndex = 0, sysoscharsetIndex = 0, fontstyleIndex = 0, sysenablemusicIndex = 0, sysenablesoundIndex = 0, sysautosaveIndex = 0, sysdrawminIndex = 0,
+                    // matches overwrite earlier ones. The file's lines are counted from 1. A key that
+                    // never appears leaves its index at 0, a spare line that is not written back.
+                    int i = 1, fullscreenIndex = 0, windowpositionIndex = 0, sysoscharsetIndex = 0, fontstyleIndex = 0, sysenablemusicIndex = 0, sysenablesoundIndex = 0, sysautosaveIndex = 0, sysdrawminIndex = 0,
                         warreplayIndex = 0, warreplayhintIndex = 0, warshowhmpIndex = 0, systalkbigpicIndex = 0, sysweaponpicIndex = 0, zoomIndex = 0, sysfontnameIndex = 0, sysmovespeedIndex = 0, warshowspeedIndex = 0, sysautoupgradeIndex = 0,
                         warshowscoreIndex = 0;
 
@@ -488,8 +497,9 @@ namespace WpfApplication2
                     // Read and write use the same single-byte code page that backUpIni is written
                     // in, so lines that are not replaced go back out in that encoding. The
                     // StreamReader above only counts lines. Both readers split on CR, LF and CRLF
-                    // in the same way, so the recorded indices point at the same lines here.
-                    var lines = File.ReadAllLines(path1, Encoding.GetEncoding("Windows-1255"));
+                    // in the same way, so the recorded indices point at the same lines here, behind
+                    // the spare line 0.
+                    var lines = new[] { "" }.Concat(File.ReadAllLines(path1, Encoding.GetEncoding("Windows-1255"))).ToArray();
                     // A group with no button checked leaves its line as read. A combo box with
                     // SelectedIndex -1 does the same.
                     if (radioButton1.IsChecked == true)
@@ -534,7 +544,7 @@ namespace WpfApplication2
 
                     // Check boxes always write a value. Unchecked (false) gives 0, and checked
                     // gives 1, which includes the null state too. A key missing from the file
-                    // leaves its box unchecked, so 0 is written at index 0.
+                    // leaves its box unchecked, so 0 goes to the spare line 0.
                     if (checkBox1.IsChecked == false)
                     {
                         lines[sysenablemusicIndex] = "Sys.EnableMusic =0";
@@ -748,8 +758,9 @@ namespace WpfApplication2
                         lines[warshowscoreIndex] = "War.ShowScore =1";
                     }
 
-                    // WriteAllLines ends every line, including the last, with CRLF.
-                    File.WriteAllLines(path1, lines, System.Text.Encoding.GetEncoding("Windows-1255"));
+                    // WriteAllLines ends every line, including the last, with CRLF. The spare line 0
+                    // is left out.
+                    File.WriteAllLines(path1, lines.Skip(1), System.Text.Encoding.GetEncoding("Windows-1255"));
                     Process process = new Process();
                     // No WorkingDirectory is set, so the game starts from this process's current
                     // directory, which is the same directory the ini and exe paths were built
