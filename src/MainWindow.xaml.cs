@@ -385,7 +385,6 @@ namespace WpfApplication2
         private void button_Click(object sender, RoutedEventArgs e)
         {
             String path = Directory.GetCurrentDirectory();
-            var dir = Directory.GetParent(path).FullName;
             String path1 = path + "\\Dragon.ini";
             String path2 = path + "\\江湖.exe";
 
@@ -809,9 +808,7 @@ namespace WpfApplication2
             MessageBoxResult result = MessageBox.Show(content, title, button, icon);
 
             String path = Directory.GetCurrentDirectory();
-            var dir = Directory.GetParent(path).FullName;
             String path1 = path + "\\Dragon.ini";
-            String path2 = path + "\\江湖.exe";
 
             switch (result)
             {
