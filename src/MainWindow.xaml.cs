@@ -99,10 +99,10 @@ namespace WpfApplication2
             InitializeComponent();
             // Paths are built from the current directory, not from the executable's folder, so the
             // tool must be started with its working directory set to the game folder.
-            String path = Directory.GetCurrentDirectory() + "\\Dragon.ini";
-            if (File.Exists(path))
+            String iniPath = Directory.GetCurrentDirectory() + "\\Dragon.ini";
+            if (File.Exists(iniPath))
             {
-                using (StreamReader streamReader = new StreamReader(path))
+                using (StreamReader streamReader = new StreamReader(iniPath))
                 {
                     while (!streamReader.EndOfStream)
                     {
@@ -385,19 +385,19 @@ namespace WpfApplication2
         private void button_Click(object sender, RoutedEventArgs e)
         {
             String path = Directory.GetCurrentDirectory();
-            String path1 = path + "\\Dragon.ini";
-            String path2 = path + "\\江湖.exe";
+            String iniPath = path + "\\Dragon.ini";
+            String exePath = path + "\\江湖.exe";
 
-            if (File.Exists(path2))
+            if (File.Exists(exePath))
             {
                 // Without Dragon.ini there are no lines to write into: the window stays open, so
                 // that 重置 can create the file.
-                if (!File.Exists(path1))
+                if (!File.Exists(iniPath))
                 {
                     MessageBox.Show("Dragon.ini 文件缺失！");
                     return;
                 }
-                using (StreamReader streamReader = new StreamReader(path1))
+                using (StreamReader streamReader = new StreamReader(iniPath))
                 {
                     // Each index ends as the last line whose text contains its key, because later
                     // matches overwrite earlier ones. The file's lines are counted from 1. A key that
@@ -498,7 +498,7 @@ namespace WpfApplication2
                     // StreamReader above only counts lines. Both readers split on CR, LF and CRLF
                     // in the same way, so the recorded indices point at the same lines here, behind
                     // the spare line 0.
-                    var lines = new[] { "" }.Concat(File.ReadAllLines(path1, Encoding.GetEncoding("Windows-1255"))).ToArray();
+                    var lines = new[] { "" }.Concat(File.ReadAllLines(iniPath, Encoding.GetEncoding("Windows-1255"))).ToArray();
                     // A group with no button checked leaves its line as read. A combo box with
                     // SelectedIndex -1 does the same.
                     if (radioButton1.IsChecked == true)
@@ -759,12 +759,12 @@ namespace WpfApplication2
 
                     // WriteAllLines ends every line, including the last, with CRLF. The spare line 0
                     // is left out.
-                    File.WriteAllLines(path1, lines.Skip(1), System.Text.Encoding.GetEncoding("Windows-1255"));
+                    File.WriteAllLines(iniPath, lines.Skip(1), System.Text.Encoding.GetEncoding("Windows-1255"));
                     Process process = new Process();
                     // No WorkingDirectory is set, so the game starts from this process's current
                     // directory, which is the same directory the ini and exe paths were built
                     // from.
-                    process.StartInfo.FileName = path2;
+                    process.StartInfo.FileName = exePath;
                     process.Start();
                     // The settings tool exits once the game process has been started. The game
                     // keeps running on its own.
@@ -808,7 +808,7 @@ namespace WpfApplication2
             MessageBoxResult result = MessageBox.Show(content, title, button, icon);
 
             String path = Directory.GetCurrentDirectory();
-            String path1 = path + "\\Dragon.ini";
+            String iniPath = path + "\\Dragon.ini";
 
             switch (result)
             {
@@ -816,7 +816,7 @@ namespace WpfApplication2
                     // This replaces the whole file with the defaults and does not refresh the
                     // controls. That is why the message asks the user to restart the tool so the
                     // values are read again.
-                    File.WriteAllText(path1, backUpIni, Encoding.GetEncoding("Windows-1255"));
+                    File.WriteAllText(iniPath, backUpIni, Encoding.GetEncoding("Windows-1255"));
                     MessageBox.Show("所有配置选项均已重置成功！请重新启动本配置软件！");
                     break;
 
