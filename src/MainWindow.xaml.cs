@@ -402,7 +402,7 @@ namespace WpfApplication2
                     // Each index ends as the last line whose text contains its key, because later
                     // matches overwrite earlier ones. The file's lines are counted from 1. A key that
                     // never appears leaves its index at 0, a spare line that is not written back.
-                    int i = 1, fullscreenIndex = 0, windowpositionIndex = 0, sysoscharsetIndex = 0, fontstyleIndex = 0, sysenablemusicIndex = 0, sysenablesoundIndex = 0, sysautosaveIndex = 0, sysdrawminIndex = 0,
+                    int i = 1, fullscreenIndex = 0, windowpositionIndex = 0, sysoscharsetIndex = 0, fontstyleIndex = 0, sysenablemusicIndex = 0, sysenablesoundIndex = 0, sysautosaveIndex = 0, sysdrawminiIndex = 0,
                         warreplayIndex = 0, warreplayhintIndex = 0, warshowhmpIndex = 0, systalkbigpicIndex = 0, sysweaponpicIndex = 0, zoomIndex = 0, sysfontnameIndex = 0, sysmovespeedIndex = 0, warshowspeedIndex = 0, sysautoupgradeIndex = 0,
                         warshowscoreIndex = 0;
 
@@ -439,7 +439,7 @@ namespace WpfApplication2
                         }
                         if (readStr1.Contains("Sys.DrawMini"))
                         {
-                            sysdrawminIndex = i;
+                            sysdrawminiIndex = i;
                         }
                         // The " =" is part of the key so that "War.ReplayHint =1" lines are not
                         // taken as War.Replay.
@@ -573,11 +573,11 @@ namespace WpfApplication2
 
                     if (checkBox4.IsChecked == false)
                     {
-                        lines[sysdrawminIndex] = "Sys.DrawMini =0";
+                        lines[sysdrawminiIndex] = "Sys.DrawMini =0";
                     }
                     else
                     {
-                        lines[sysdrawminIndex] = "Sys.DrawMini =1";
+                        lines[sysdrawminiIndex] = "Sys.DrawMini =1";
                     }
 
                     if (comboBox8.SelectedIndex == 0)
