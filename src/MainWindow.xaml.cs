@@ -759,7 +759,7 @@ namespace WpfApplication2
 
                     // WriteAllLines ends every line, including the last, with CRLF. The spare line 0
                     // is left out.
-                    File.WriteAllLines(iniPath, lines.Skip(1), System.Text.Encoding.GetEncoding("Windows-1255"));
+                    File.WriteAllLines(iniPath, lines.Skip(1), Encoding.GetEncoding("Windows-1255"));
                     Process process = new Process();
                     // No WorkingDirectory is set, so the game starts from this process's current
                     // directory, which is the same directory the ini and exe paths were built
@@ -790,7 +790,7 @@ namespace WpfApplication2
         {
             // These two buttons replace the minimize and close buttons that the window has no
             // chrome for.
-            this.WindowState = System.Windows.WindowState.Minimized;
+            this.WindowState = WindowState.Minimized;
         }
         private void button3_Click(object sender, RoutedEventArgs e)
         {
